@@ -804,7 +804,7 @@ namespace PriteMex.Data
                 || !t.NextRun.HasValue;
             // Cadence None always stores a NULL NextRun, which keeps the template out of
             // RunDueTemplates.
-            DateTime? next = t.Repeat == TaskRecurrence.Cadence.None
+            DateTime? next = t.Repeat == TaskRepeat.None
                 ? (DateTime?)null
                 : (planChanged ? TaskRecurrence.NextRun(t.Repeat, t.RepeatDay, now) : t.NextRun);
             // The caller's object is updated in place, and Id is set on insert as well.
