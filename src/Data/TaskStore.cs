@@ -802,11 +802,11 @@ namespace PriteMex.Data
             // NextRun; a rename alone keeps the stored one.
             bool planChanged = old == null || old.Repeat != t.Repeat || old.RepeatDay != t.RepeatDay || (!old.Active && t.Active)
                 || !t.NextRun.HasValue;
-            // Cadence None always stores a NULL NextRun, which keeps the template out of
+            // Repeat None always stores a NULL NextRun, which keeps the template out of
             // RunDueTemplates.
             DateTime? next = t.Repeat == TaskRepeat.None
                 ? (DateTime?)null
-                : (planChanged ? TaskRecurrence.NextRun(t.Repeat, t.RepeatDay, now) : t.NextRun);
+                : (planChanged ? TaskRecurrence.NextRun(t.Repeat, t.RepeatDay, now) : old.NextRun);
             // The caller's object is updated in place, and Id is set on insert as well.
             t.NextRun = next;
             return InTransaction((cn, tx) =>
