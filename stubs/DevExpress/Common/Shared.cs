@@ -108,7 +108,10 @@ namespace DevExpress.Utils
 
     public partial class ImageOptions
     {
-        public Svg.SvgImage SvgImage { get; set; }
+        private Svg.SvgImage svgImage;
+        /// <summary>Raised when SvgImage changes, so a control showing the image can refresh.</summary>
+        public event EventHandler Changed;
+        public Svg.SvgImage SvgImage { get => svgImage; set { svgImage = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public Size SvgImageSize { get; set; }
         /// <summary>The image rendered at SvgImageSize (16x16 when unset), or null.</summary>
         public Image GetImage() => SvgImage?.Render(SvgImageSize.IsEmpty ? new Size(16, 16) : SvgImageSize);
@@ -146,7 +149,8 @@ namespace DevExpress.XtraEditors.Repository
     {
         public bool AutoHeight { get; set; } = true;
         public string Name { get; set; }
-        public bool ReadOnly { get; set; }
+        private bool readOnly;
+        public bool ReadOnly { get => readOnly; set { readOnly = value; OnPropertiesChanged(); } }
         public event EventHandler PropertiesChanged;
         protected void OnPropertiesChanged() => PropertiesChanged?.Invoke(this, EventArgs.Empty);
         public void BeginInit() { }
