@@ -651,7 +651,7 @@ namespace PriteMex
             {
                 case "CUSTOMER": case "SUPPLIER": case "GRV": case "IBT":
                 case "CREDIT NOTE": case "FA REGISTER": case "PURCHASE ORDER":
-                case "QUOTATION": case "INVENTORY":  case "BACKORDER": case "INVOICE": case "JOBCARD": case "LEGALY ARMED":
+                case "QUOTATION": case "INVENTORY":  case "BACKORDER": case "INVOICE": case "JOBCARD": case "LEGALY ARMED": case "GARRAFEN ARMED":
                     return true;
                 default:
                     return false;
@@ -706,6 +706,7 @@ namespace PriteMex
                         AppNavigation.ShowJobCard(number);
                         break;
                     case "LEGALY ARMED":
+                    case "GARRAFEN ARMED":
                         {
                             var frm = AppNavigation.CreateLegallyArmed();
                             frm.IsNew = false;

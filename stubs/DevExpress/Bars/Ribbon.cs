@@ -50,7 +50,7 @@ namespace DevExpress.XtraBars
         internal bool Shown => visibility == BarItemVisibility.Always || visibility == BarItemVisibility.OnlyInRuntime;
 
         /// <summary>Raises ItemClick when the item is enabled and shown.</summary>
-        public void PerformClick()
+        internal void PerformClick()
         {
             if (enabled && Shown) ItemClick?.Invoke(this, new ItemClickEventArgs(this));
         }
@@ -146,8 +146,6 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonQuickAccessToolbar Toolbar { get; } = new RibbonQuickAccessToolbar();
         public RibbonQuickAccessToolbarLocation ToolbarLocation { get; set; }
 
-        public RibbonPage SelectedPage { get => selectedPage; set { selectedPage = value; Build(); } }
-
         public void BeginInit() { }
         public void EndInit() { Build(); }
 
@@ -171,7 +169,7 @@ namespace DevExpress.XtraBars.Ribbon
                     Font = new Font(Font, page == selectedPage ? FontStyle.Bold : FontStyle.Regular)
                 };
                 RibbonPage target = page;
-                header.Click += (s, e) => SelectedPage = target;
+                header.Click += (s, e) => { selectedPage = target; Build(); };
                 headers.Controls.Add(header);
             }
             foreach (Control old in groups.Controls.Cast<Control>().ToList()) old.Dispose();
@@ -184,7 +182,7 @@ namespace DevExpress.XtraBars.Ribbon
         {
             private readonly RibbonPageGroup group;
             private readonly FlowLayoutPanel buttons = new FlowLayoutPanel { WrapContents = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Location = new Point(0, 0) };
-            private readonly Label caption = new Label { AutoSize = false, TextAlign = ContentAlignment.MiddleCenter, ForeColor = SystemColors.GrayText, Dock = DockStyle.Bottom, Height = 16 };
+            private readonly Label caption = new Label { AutoSize = false, TextAlign = ContentAlignment.MiddleCenter, ForeColor = SystemColors.GrayText };
 
             public GroupPanel(RibbonPageGroup group)
             {
@@ -203,6 +201,7 @@ namespace DevExpress.XtraBars.Ribbon
             {
                 Visible = group.Visible;
                 Size = new Size(Math.Max(buttons.Width, TextRenderer.MeasureText(group.Text ?? "", Font).Width + 8) + 2, 96);
+                caption.Bounds = new Rectangle(0, Height - 18, Width - 2, 16);
             }
 
             protected override void OnPaint(PaintEventArgs e)
@@ -242,7 +241,10 @@ namespace DevExpress.XtraBars.Ribbon
             Enabled = item.Enabled;
             Visible = item.Shown;
             Image = item.ImageOptions.GetImage() is Image image ? new Bitmap(image, 32, 32) : null;
-            Size = new Size(Math.Max(48, TextRenderer.MeasureText(Text, Font).Width + 16), 74);
+            // A long caption wraps onto two lines, as in a ribbon.
+            int full = TextRenderer.MeasureText(Text, Font).Width;
+            int word = Text.Split(' ').Max(w => TextRenderer.MeasureText(w, Font).Width);
+            Size = new Size(Math.Max(48, (full > 70 ? Math.Max(word, full / 2 + 10) : full) + 16), 74);
         }
 
         protected override void OnClick(EventArgs e)
@@ -313,17 +315,19 @@ namespace DevExpress.XtraBars.Ribbon
         }
     }
 
-    /// <summary>A form with a ribbon; pressing an item's ItemShortcut anywhere in the form clicks it.</summary>
+    /// <summary>A form with a ribbon; pressing an item's ItemShortcut anywhere in the form clicks it
+    /// (through KeyPreview, which Mono honours where it skips the form's ProcessCmdKey).</summary>
     public class RibbonForm : XtraEditors.XtraForm
     {
+        public RibbonForm() { KeyPreview = true; }
+
         public RibbonControl Ribbon { get; set; }
         public RibbonStatusBar StatusBar { get; set; }
 
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        protected override void OnKeyDown(KeyEventArgs e)
         {
-            System.Console.WriteLine("PCK " + keyData);
-            if (Ribbon != null && Ribbon.ProcessShortcut(keyData)) return true;
-            return base.ProcessCmdKey(ref msg, keyData);
+            if (Ribbon != null && Ribbon.ProcessShortcut(e.KeyData)) e.Handled = e.SuppressKeyPress = true;
+            base.OnKeyDown(e);
         }
     }
 }

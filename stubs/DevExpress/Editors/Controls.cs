@@ -3,6 +3,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -24,8 +25,77 @@ namespace DevExpress.XtraEditors
 
     public static class XtraMessageBox
     {
+        /// <summary>Shows a modal message box over owner and returns the button pressed.</summary>
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-            => MessageBox.Show(owner, text, caption, buttons, icon);
+        {
+            using (var box = new XtraMessageBoxForm(text, caption, buttons, icon))
+            {
+                return box.ShowDialog(owner);
+            }
+        }
+    }
+
+    /// <summary>The message box window: icon, text and one button per answer (Enter and Esc work).</summary>
+    public class XtraMessageBoxForm : XtraForm
+    {
+        public XtraMessageBoxForm(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            Message = text ?? "";
+            Text = caption ?? "";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MinimizeBox = MaximizeBox = ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            Padding = new Padding(12);
+            Icon systemIcon = icon == MessageBoxIcon.Error ? SystemIcons.Error : icon == MessageBoxIcon.Warning ? SystemIcons.Warning
+                : icon == MessageBoxIcon.Question ? SystemIcons.Question : icon == MessageBoxIcon.Information ? SystemIcons.Information : null;
+            Size textSize = TextRenderer.MeasureText(Message, Font, new Size(420, 0), TextFormatFlags.WordBreak);
+            var row = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(0, 6, 0, 0) };
+            DialogResult[] answers = Answers(buttons);
+            foreach (DialogResult answer in answers.Reverse())
+            {
+                var button = new Button { Text = answer.ToString(), DialogResult = answer, Width = 80 };
+                row.Controls.Add(button);
+                if (answer == answers[0]) AcceptButton = button;
+                if (answer == DialogResult.Cancel || answer == DialogResult.No || answers.Length == 1) CancelButton = button;
+            }
+            Controls.Add(new Label { Text = Message, Dock = DockStyle.Fill, Padding = new Padding(8, 4, 0, 0) });
+            if (systemIcon != null) Controls.Add(new PictureBox { Image = systemIcon.ToBitmap(), Dock = DockStyle.Left, Width = 40 });
+            Controls.Add(row);
+            ClientSize = new Size(Math.Max(textSize.Width + 80, answers.Length * 86 + 24), Math.Max(textSize.Height, 32) + 70);
+            ActiveControl = (Control)AcceptButton;
+            KeyPreview = true;
+        }
+
+        /// <summary>The text shown.</summary>
+        public string Message { get; }
+
+        // Enter answers with the focused button, Esc cancels (Mono leaves both to the form).
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.Enter) (ActiveControl as IButtonControl ?? AcceptButton)?.PerformClick();
+            else if (e.KeyCode == Keys.Escape) CancelButton?.PerformClick();
+        }
+
+        /// <summary>Closes the box as if the button for result was pressed.</summary>
+        public void Close(DialogResult result)
+        {
+            DialogResult = result;
+            Close();
+        }
+
+        private static DialogResult[] Answers(MessageBoxButtons buttons)
+        {
+            switch (buttons)
+            {
+                case MessageBoxButtons.OKCancel: return new[] { DialogResult.OK, DialogResult.Cancel };
+                case MessageBoxButtons.YesNo: return new[] { DialogResult.Yes, DialogResult.No };
+                case MessageBoxButtons.YesNoCancel: return new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
+                case MessageBoxButtons.RetryCancel: return new[] { DialogResult.Retry, DialogResult.Cancel };
+                case MessageBoxButtons.AbortRetryIgnore: return new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
+                default: return new[] { DialogResult.OK };
+            }
+        }
     }
 
     /// <summary>
@@ -90,7 +160,8 @@ namespace DevExpress.XtraEditors
             {
                 const TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine;
                 Color color = Appearance.ForeColor.IsEmpty ? ForeColor : Appearance.ForeColor;
-                int width = ClientSize.Width - Padding.Horizontal, x = 0, y = 0, maxX = 0, lineHeight = regular.Height;
+                int width = ClientSize.Width - Padding.Horizontal, x = 0, y = 0, maxX = 0;
+                int lineHeight = Math.Max(regular.Height, TextRenderer.MeasureText(g, "Ag", bold, Size.Empty, flags).Height);
                 bool isBold = false;
                 foreach (Match m in (allowHtml ? HtmlParts : PlainParts).Matches(Text ?? ""))
                 {
@@ -118,7 +189,7 @@ namespace DevExpress.XtraEditors
                     x += w;
                     maxX = Math.Max(maxX, x);
                 }
-                return new Size(maxX, y + lineHeight);
+                return new Size(maxX, y + lineHeight + 3); // Mono draws text a little lower than it measures it
             }
         }
     }

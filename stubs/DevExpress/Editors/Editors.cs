@@ -100,7 +100,7 @@ namespace DevExpress.XtraEditors
         public override string Text { get => Inner?.Text ?? ""; set { if (Inner != null) Inner.Text = value ?? ""; } }
         public override object EditValue { get => Text; set => Text = Convert.ToString(value); }
 
-        protected override Control CreateEditor() => new TextBox { BorderStyle = BorderStyle.FixedSingle };
+        protected override Control CreateEditor() => new TextBox { BorderStyle = BorderStyle.FixedSingle, BackColor = SystemColors.Window };
 
         protected override void ApplyProperties()
         {
@@ -125,18 +125,25 @@ namespace DevExpress.XtraEditors
 
         protected override Control CreateEditor() => new TextBox
         {
-            BorderStyle = BorderStyle.FixedSingle, Multiline = true, AcceptsReturn = true, WordWrap = true, ScrollBars = ScrollBars.Vertical
+            BorderStyle = BorderStyle.FixedSingle, BackColor = SystemColors.Window, Multiline = true, AcceptsReturn = true, WordWrap = true, ScrollBars = ScrollBars.Vertical
         };
     }
 
     /// <summary>A drop-down list of Properties.Items; SelectedIndexChanged is raised on every change, from code too.</summary>
     public class ComboBoxEdit : TextEdit
     {
+        // Shown instead of the combo box while ReadOnly: a disabled combo's text is hard to read.
+        private readonly TextBox readOnlyBox = new TextBox { ReadOnly = true, Dock = DockStyle.Fill, BorderStyle = BorderStyle.FixedSingle, BackColor = SystemColors.Window };
+        private object pending;
+
         public ComboBoxEdit() : base(new RepositoryItemComboBox())
         {
+            Controls.Add(readOnlyBox);
+            Combo.TextChanged += (s, e) => readOnlyBox.Text = Combo.Text;
             Properties.Items.Changed += (s, e) => FillItems();
             Combo.SelectedIndexChanged += (s, e) =>
             {
+                readOnlyBox.Text = Combo.Text;
                 SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
                 RaiseEditValueChanged();
             };
@@ -147,15 +154,19 @@ namespace DevExpress.XtraEditors
         private ComboBox Combo => (ComboBox)Inner;
         protected override bool RaisesOnTextChange => Combo.SelectedIndex < 0 && Combo.DropDownStyle != ComboBoxStyle.DropDownList;
 
-        public int SelectedIndex { get => Combo.SelectedIndex; set => Combo.SelectedIndex = value; }
+        public int SelectedIndex { get => Combo.SelectedIndex; set { pending = null; Combo.SelectedIndex = value; } }
 
-        /// <summary>The selected item, or the typed text when the text editor is enabled; null when empty.</summary>
+        /// <summary>
+        /// The selected item, or the typed text when the text editor is enabled; null when empty. A
+        /// value not (yet) in Items is kept and selected once Items holds it.
+        /// </summary>
         public override object EditValue
         {
-            get => Combo.SelectedIndex >= 0 ? Combo.SelectedItem : (Combo.Text.Length > 0 ? Combo.Text : null);
+            get => Combo.SelectedIndex >= 0 ? Combo.SelectedItem : pending ?? (Combo.Text.Length > 0 ? Combo.Text : null);
             set
             {
                 int index = value == null ? -1 : Properties.Items.IndexOf(value);
+                pending = index < 0 ? value : null;
                 Combo.SelectedIndex = index;
                 if (index < 0 && Combo.DropDownStyle != ComboBoxStyle.DropDownList) Combo.Text = Convert.ToString(value);
             }
@@ -166,18 +177,20 @@ namespace DevExpress.XtraEditors
         protected override void ApplyProperties()
         {
             Combo.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
-            Combo.Enabled = !Properties.ReadOnly;
+            Combo.Visible = !Properties.ReadOnly;
+            readOnlyBox.Visible = Properties.ReadOnly;
+            readOnlyBox.Text = Combo.Text;
             base.ApplyProperties();
         }
 
         private void FillItems()
         {
-            object selected = Combo.SelectedItem;
+            object selected = EditValue;
             Combo.BeginUpdate();
             Combo.Items.Clear();
             foreach (object item in Properties.Items) Combo.Items.Add(item);
             Combo.EndUpdate();
-            if (selected != null) Combo.SelectedIndex = Combo.Items.IndexOf(selected);
+            if (selected != null) EditValue = selected;
         }
     }
 
@@ -242,7 +255,9 @@ namespace DevExpress.XtraEditors
             var drop = new ToolStripDropDown { Padding = Padding.Empty };
             drop.Items.Add(new ToolStripControlHost(calendar) { Margin = Padding.Empty, Padding = Padding.Empty });
             calendar.DateSelected += (s, e) => { EditValue = e.Start.Date; drop.Close(); Inner.Focus(); };
-            drop.Closed += (s, e) => drop.Dispose();
+            EventHandler close = (s, e) => drop.Close();
+            HandleDestroyed += close;
+            drop.Closed += (s, e) => { HandleDestroyed -= close; drop.Dispose(); };
             drop.Show(this, new Point(0, Height));
         }
     }

@@ -39,6 +39,7 @@ namespace DevExpress.XtraEditors
         private readonly List<object> values = new List<object>();
         private readonly TextBox typing = new TextBox { BorderStyle = BorderStyle.None, Width = 80 };
         private readonly DropButton dropButton = new DropButton();
+        private readonly ContextMenuStrip menu = new ContextMenuStrip();
 
         public TokenEdit() : base(new RepositoryItemTokenEdit())
         {
@@ -95,10 +96,11 @@ namespace DevExpress.XtraEditors
             foreach (object v in values)
             {
                 object chosen = v;
+                string text = (Find(v)?.Description ?? Convert.ToString(v)) + (Properties.ReadOnly ? "" : " ×");
                 var box = new Label
                 {
-                    AutoSize = true, BorderStyle = BorderStyle.FixedSingle, BackColor = Color.FromArgb(226, 236, 250),
-                    Margin = new Padding(1, 0, 2, 0), Text = (Find(v)?.Description ?? Convert.ToString(v)) + (Properties.ReadOnly ? "" : " ×")
+                    Text = text, BorderStyle = BorderStyle.FixedSingle, BackColor = Color.FromArgb(226, 236, 250), TextAlign = ContentAlignment.MiddleLeft,
+                    Margin = new Padding(1, 0, 2, 0), Size = new Size(TextRenderer.MeasureText(text, Font).Width + 6, Math.Max(14, Panel.ClientSize.Height - 2))
                 };
                 box.Click += (s, e) => Remove(chosen);
                 Panel.Controls.Add(box);
@@ -125,15 +127,26 @@ namespace DevExpress.XtraEditors
 
         private void ShowTokenMenu()
         {
-            var menu = new ContextMenuStrip();
+            menu.Items.Clear();
             foreach (TokenEditToken token in Properties.Tokens.Where(t => !values.Any(v => Equals(v, t.Value))))
             {
                 TokenEditToken pick = token;
                 menu.Items.Add(token.Description, null, (s, e) => Add(pick));
             }
             if (menu.Items.Count == 0) menu.Items.Add(new ToolStripMenuItem("(nothing more to add)") { Enabled = false });
-            menu.Closed += (s, e) => BeginInvoke((Action)menu.Dispose);
             menu.Show(this, new Point(0, Height));
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            menu.Close();
+            base.OnHandleDestroyed(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            //X if (disposing) menu.Dispose();
+            base.Dispose(disposing);
         }
 
         // Enter or a separator adds the token whose description or value was typed.

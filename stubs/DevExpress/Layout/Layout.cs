@@ -230,10 +230,15 @@ namespace DevExpress.XtraLayout
 
         private bool HasLabel(LayoutControlItem item) => item.TextVisible && item.Text.Length > 0;
 
+        // Left labels of one group share the widest of their TextSize and text widths, so controls line up.
         private Size LabelSize(LayoutControlItem item)
         {
             Size measured = TextRenderer.MeasureText(item.Text, Font);
-            return new Size(item.TextSize.Width > 0 ? item.TextSize.Width : measured.Width, Math.Max(item.TextSize.Height, measured.Height));
+            if (item.TextLocation == Locations.Top) return new Size(measured.Width, Math.Max(item.TextSize.Height, measured.Height));
+            IEnumerable<LayoutControlItem> row = (item.Parent as LayoutControlGroup)?.Items.OfType<LayoutControlItem>() ?? new[] { item };
+            int width = row.Where(i => HasLabel(i) && i.TextLocation != Locations.Top)
+                .Max(i => Math.Max(i.TextSize.Width, TextRenderer.MeasureText(i.Text, Font).Width));
+            return new Size(width, Math.Max(item.TextSize.Height, measured.Height));
         }
 
         // The item's area less a 2-pixel margin and its label.

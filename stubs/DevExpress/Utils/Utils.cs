@@ -19,14 +19,11 @@ namespace DevExpress.Utils
         public SvgImageCollection(IContainer container) { container?.Add(this); }
 
         public Size ImageSize { get; set; } = new Size(16, 16);
-        public int Count => items.Count;
-        public Svg.SvgImage this[int index] => index >= 0 && index < items.Count ? items[index].Value : null;
-        public Svg.SvgImage this[string key] => items.Find(p => p.Key == key).Value;
 
         public void Add(string key, Svg.SvgImage image) => items.Add(new KeyValuePair<string, Svg.SvgImage>(key, image));
 
         /// <summary>The image at index rendered at ImageSize, or null.</summary>
-        public Image GetImage(int index) => this[index]?.Render(ImageSize);
+        public Image GetImage(int index) => index >= 0 && index < items.Count ? items[index].Value?.Render(ImageSize) : null;
 
         public void BeginInit() { }
         public void EndInit() { }
