@@ -63,19 +63,10 @@ namespace DevExpress.XtraEditors
             Controls.Add(row);
             ClientSize = new Size(Math.Max(textSize.Width + 80, answers.Length * 86 + 24), Math.Max(textSize.Height, 32) + 70);
             ActiveControl = (Control)AcceptButton;
-            KeyPreview = true;
         }
 
         /// <summary>The text shown.</summary>
         public string Message { get; }
-
-        // Enter answers with the focused button, Esc cancels (Mono leaves both to the form).
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            base.OnKeyDown(e);
-            if (e.KeyCode == Keys.Enter) (ActiveControl as IButtonControl ?? AcceptButton)?.PerformClick();
-            else if (e.KeyCode == Keys.Escape) CancelButton?.PerformClick();
-        }
 
         /// <summary>Closes the box as if the button for result was pressed.</summary>
         public void Close(DialogResult result)

@@ -198,12 +198,20 @@ namespace DevExpress.XtraEditors
     public class DateEdit : TextEdit
     {
         private readonly DropButton dropButton = new DropButton();
+        // Mono's calendar leaves out the days when its font is small.
+        private readonly MonthCalendar calendar = new MonthCalendar { MaxSelectionCount = 1, Location = Point.Empty, Font = new Font(SystemFonts.DefaultFont.FontFamily, 11f) };
+        // A borderless owned form rather than a ToolStripDropDown: under Mono a control hosted in a
+        // drop-down leaves typing broken in the form afterwards.
+        private readonly Form drop = new Form { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, StartPosition = FormStartPosition.Manual };
         private DateTime? date;
 
         public DateEdit() : base(new RepositoryItemDateEdit())
         {
             Controls.Add(dropButton);
             dropButton.Click += (s, e) => ShowCalendar();
+            drop.Controls.Add(calendar);
+            drop.Deactivate += (s, e) => drop.Hide();
+            calendar.DateSelected += (s, e) => { EditValue = e.Start.Date; BeginInvoke((Action)CloseCalendar); };
             Inner.Leave += (s, e) => ParseText();
             Inner.KeyDown += (s, e) =>
             {
@@ -250,15 +258,24 @@ namespace DevExpress.XtraEditors
 
         private void ShowCalendar()
         {
-            var calendar = new MonthCalendar { MaxSelectionCount = 1 };
+            if (Properties.ReadOnly) return;
             if (date.HasValue) calendar.SetDate(date.Value);
-            var drop = new ToolStripDropDown { Padding = Padding.Empty };
-            drop.Items.Add(new ToolStripControlHost(calendar) { Margin = Padding.Empty, Padding = Padding.Empty });
-            calendar.DateSelected += (s, e) => { EditValue = e.Start.Date; drop.Close(); Inner.Focus(); };
-            EventHandler close = (s, e) => drop.Close();
-            HandleDestroyed += close;
-            drop.Closed += (s, e) => { HandleDestroyed -= close; drop.Dispose(); };
-            drop.Show(this, new Point(0, Height));
+            drop.ClientSize = calendar.Size;
+            drop.Location = PointToScreen(new Point(0, Height));
+            drop.Show(FindForm());
+        }
+
+        private void CloseCalendar()
+        {
+            drop.Hide();
+            FindForm()?.Activate();
+            Inner.Focus();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) drop.Dispose();
+            base.Dispose(disposing);
         }
     }
 

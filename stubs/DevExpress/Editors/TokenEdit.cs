@@ -46,7 +46,7 @@ namespace DevExpress.XtraEditors
             Controls.Add(dropButton);
             dropButton.Click += (s, e) => ShowTokenMenu();
             typing.KeyDown += Typing_KeyDown;
-            Inner.Click += (s, e) => { if (!Properties.ReadOnly) ShowTokenMenu(); };
+            Inner.Click += (s, e) => ShowTokenMenu();
             Fill();
         }
 
@@ -127,6 +127,7 @@ namespace DevExpress.XtraEditors
 
         private void ShowTokenMenu()
         {
+            if (Properties.ReadOnly) return;
             menu.Items.Clear();
             foreach (TokenEditToken token in Properties.Tokens.Where(t => !values.Any(v => Equals(v, t.Value))))
             {
@@ -137,16 +138,11 @@ namespace DevExpress.XtraEditors
             menu.Show(this, new Point(0, Height));
         }
 
+        // Closed but never disposed, as DateEdit's drop-down (Mono).
         protected override void OnHandleDestroyed(EventArgs e)
         {
             menu.Close();
             base.OnHandleDestroyed(e);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            //X if (disposing) menu.Dispose();
-            base.Dispose(disposing);
         }
 
         // Enter or a separator adds the token whose description or value was typed.
