@@ -439,8 +439,10 @@ namespace PriteMex.Tests
                 Assert.Equal(new[] { own.Id, shared.Id }, _store.GetTemplates("ANNA").Where(t => t.Name.StartsWith(name)).Select(t => t.Id));
                 Assert.Equal(new[] { shared.Id }, _store.GetTemplates("carl").Where(t => t.Name.StartsWith(name)).Select(t => t.Id));
 
-                // A rename keeps the planned run; a new day plans afresh from now. The owner never changes.
+                // A rename keeps the stored plan, even from a copy read before a run moved it on; a new day
+                // plans afresh from now. The owner never changes.
                 own.Name = name + " own 2";
+                own.NextRun = new DateTime(2030, 5, 8, 7, 0, 0);
                 own.Owner = "CARL";
                 _store.SaveTemplate(own, new DateTime(2030, 6, 3, 9, 0, 0));
                 Assert.Equal(new DateTime(2030, 5, 22, 7, 0, 0), _store.GetTemplate(id).NextRun);
