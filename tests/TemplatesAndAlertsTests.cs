@@ -61,30 +61,8 @@ namespace PriteMex.Tests
         private static frmTasksMain StartAlerts(TaskNotifier notifier)
         {
             frmTasksMain main = Ui.Open(new frmTasksMain());
-            Start(notifier, main);
+            notifier.Start(main);
             return main;
-        }
-
-        private static void Start(TaskNotifier notifier, Form owner)
-        {
-            SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-            notifier.Start(owner);
-        }
-
-        /// <summary>
-        /// Mono's WindowsFormsSynchronizationContext posts through one control made on the first UI thread of the
-        /// process, so on a later Ui.Run thread the notifier's awaits never come back (and showing a form puts that
-        /// context back); this context posts through a control of the current thread.
-        /// </summary>
-        private sealed class ThreadContext : SynchronizationContext
-        {
-            private readonly Control _control = new Control();
-
-            public ThreadContext() { _control.CreateControl(); }
-
-            public override void Post(SendOrPostCallback d, object state) { _control.BeginInvoke(d, state); }
-
-            public override SynchronizationContext CreateCopy() { return this; }
         }
 
         private static AlertForm Alert(string caption)
@@ -276,7 +254,7 @@ namespace PriteMex.Tests
                         t.Active = true;
                         _store.SaveTemplate(t, saved);
                         Assert.Equal(planned.AddHours(7), _store.GetTemplate(t.Id).NextRun);
-                        Start(notifier, main);
+                        notifier.Start(main);
                         Assert.True(Ui.WaitFor(() => _store.GetTemplate(t.Id).NextRun > DateTime.Now));
                     }
                 });
@@ -328,7 +306,7 @@ namespace PriteMex.Tests
 
                     // Signed in as a task supervisor, the check also warns about the team's late tasks.
                     SignIn(user, supervisor: true);
-                    Start(notifier, main);
+                    notifier.Start(main);
                     AlertForm escalation = null;
                     Assert.True(Ui.WaitFor(() => (escalation = Ui.Forms<AlertForm>().FirstOrDefault(a => a.AlertInfo.Caption.EndsWith("running late"))) != null), "no escalation");
                     Click(escalation, "Open the team workload");

@@ -25,7 +25,11 @@ namespace PriteMex.Tests
             Exception error = null;
             var thread = new Thread(() =>
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                // Mono's WindowsFormsSynchronizationContext posts to a control of the first UI thread of the
+                // process, so each run's awaits go back to a control of its own thread instead.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                var context = new ThreadContext();
+                SynchronizationContext.SetSynchronizationContext(context);
                 var timer = new System.Windows.Forms.Timer { Interval = 50 };
                 timer.Tick += (s, e) => AnswerDialogs();
                 timer.Start();
@@ -44,6 +48,7 @@ namespace PriteMex.Tests
                     {
                         f.Dispose();
                     }
+                    context.Dispose();
                     Answers.Clear();
                     Seen.Clear();
                     Messages.Clear();
@@ -56,6 +61,22 @@ namespace PriteMex.Tests
             {
                 ExceptionDispatchInfo.Capture(error).Throw();
             }
+        }
+
+        private sealed class ThreadContext : SynchronizationContext, IDisposable
+        {
+            private readonly Control _control = new Control();
+
+            public ThreadContext() { GC.KeepAlive(_control.Handle); }
+
+            // A continuation that comes back after its run has ended is dropped with the run.
+            public override void Post(SendOrPostCallback d, object state) { if (_control.IsHandleCreated) _control.BeginInvoke(d, state); }
+
+            public override void Send(SendOrPostCallback d, object state) { _control.Invoke(d, state); }
+
+            public override SynchronizationContext CreateCopy() { return this; }
+
+            public void Dispose() { _control.Dispose(); }
         }
 
         /// <summary>The next modal dialog of type T that opens gets this answer.</summary>
