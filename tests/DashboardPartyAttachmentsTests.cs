@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraCharts;
@@ -29,12 +28,6 @@ namespace PriteMex.Tests
 
         private static string NewUser() { return "DP" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant(); }
 
-        private static void SignIn(string user, bool supervisor = false)
-        {
-            melvinix.PubClass.PUserName = user;
-            melvinix.PubClass.TaskSupervisor = melvinix.PubClass.IsMaster = supervisor;
-        }
-
         private int Send(string sender, string recipient, string subject, int targetInDays, string party = null)
         {
             return _store.CreateTask(new NewTask
@@ -55,32 +48,6 @@ namespace PriteMex.Tests
             return path;
         }
 
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        /// <summary>Clicks the ribbon button of the item with that caption.</summary>
-        private static void ClickItem(Form form, string caption)
-        {
-            RibbonButton(form, caption).PerformClick();
-        }
-
-        private static Button RibbonButton(Form form, string caption)
-        {
-            return All(form).OfType<Button>().Single(b => b.Text == caption);
-        }
-
-        private static void Invoke(Control control, string method, EventArgs e)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
-        }
-
-        private static void Press(Control control, Keys keys)
-        {
-            Invoke(control, "OnKeyDown", new KeyEventArgs(keys));
-        }
-
         /// <summary>Drops files on a control as Explorer does.</summary>
         private static void Drop(Control control, params string[] paths)
         {
@@ -89,7 +56,7 @@ namespace PriteMex.Tests
 
         private static void Drop(Control control, IDataObject data)
         {
-            Invoke(control, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+            Ui.Raise(control, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
         }
 
         /// <summary>Puts the mouse over a row of the grid and double-clicks it.</summary>
@@ -98,7 +65,7 @@ namespace PriteMex.Tests
             int x = grid.ClientSize.Width / 2;
             int y = Enumerable.Range(0, grid.ClientSize.Height).First(i => view.CalcHitInfo(new Point(x, i)).RowHandle == rowHandle);
             Cursor.Position = grid.PointToScreen(new Point(x, y + 2));
-            Invoke(grid, "OnDoubleClick", EventArgs.Empty);
+            Ui.Raise(grid, "OnDoubleClick", EventArgs.Empty);
         }
 
         /// <summary>
@@ -109,8 +76,8 @@ namespace PriteMex.Tests
         {
             Ui.OnDialog<Form>(d =>
             {
-                All(d).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                All(d).OfType<Button>().Single(b => b.Text == button).PerformClick();
+                Ui.All(d).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                Ui.All(d).OfType<Button>().Single(b => b.Text == button).PerformClick();
             });
         }
 
@@ -138,9 +105,9 @@ namespace PriteMex.Tests
             string sender = NewUser(), owner = NewUser();
             Ui.Run(() =>
             {
-                SignIn(sender, supervisor: true);
+                Ui.SignIn(sender, supervisor: true);
                 frmTasksMain main = Ui.Open(new frmTasksMain());
-                ClickItem(main, "Team workload");
+                Ui.ClickItem(main, "Team workload");
                 frmTaskDashboard dash = null;
                 Assert.True(Ui.WaitFor(() => (dash = Ui.Forms<frmTaskDashboard>().FirstOrDefault()) != null
                                              && Ui.Get<LabelControl>(dash, "lblUpdated").Text.StartsWith("Updated")));
@@ -172,9 +139,9 @@ namespace PriteMex.Tests
         {
             Ui.Run(() =>
             {
-                SignIn(NewUser());
+                Ui.SignIn(NewUser());
                 frmTasksMain main = Ui.Open(new frmTasksMain());
-                Assert.False(RibbonButton(main, "Team workload").Visible);
+                Assert.False(Ui.ItemShown(main, "Team workload"));
             });
         }
 
@@ -193,7 +160,7 @@ namespace PriteMex.Tests
 
             Ui.Run(() =>
             {
-                SignIn(user);
+                Ui.SignIn(user);
                 var panel = new ctrlPartyTasks { Dock = DockStyle.Fill };
                 var form = new Form { ClientSize = new Size(1000, 650) };
                 form.Controls.Add(panel);
@@ -222,7 +189,7 @@ namespace PriteMex.Tests
                 Assert.Equal("CUSTOMER " + party, Ui.Get<TextEdit>(task, "txtDocument").Text);
                 Ui.Get<TextEdit>(task, "txtSubject").Text = tag + " new";
                 Ui.Answer(DialogResult.Yes);   // nobody on the To line: a task for yourself
-                ClickItem(task, "Send");
+                Ui.ClickItem(task, "Send");
                 Assert.True(Ui.WaitFor(() => summary.Text == "4 tasks · 3 open · 1 overdue"));
                 Assert.Equal(tag + " new", ((PartyTaskItem)view.GetRow(view.FocusedRowHandle)).Subject);
             });
@@ -241,7 +208,7 @@ namespace PriteMex.Tests
 
             Ui.Run(() =>
             {
-                SignIn(me);
+                Ui.SignIn(me);
                 frmTasksMain main = Ui.Open(new frmTasksMain());
                 Assert.True(Ui.WaitFor(() => Ui.Get<LabelControl>(main, "lblPreviewSubject").Text == tag));
                 Ui.Get<DevExpress.XtraTab.XtraTabControl>(main, "tabPreview").SelectedTabPage = Ui.Get<DevExpress.XtraTab.XtraTabPage>(main, "tpAttachments");
@@ -254,7 +221,7 @@ namespace PriteMex.Tests
                 // A dropped picture is saved as a PNG; Ctrl+V pastes copied files.
                 Drop(grid, new DataObject(DataFormats.Bitmap, new Bitmap(16, 8)));
                 Clipboard.SetFileDropList(new System.Collections.Specialized.StringCollection { pasted, tool });
-                Press(grid, Keys.Control | Keys.V);
+                Ui.Press(grid, Keys.Control | Keys.V);
                 Assert.Equal(4, box.Count);
                 Assert.Equal("Attachments (4)", Ui.Get<DevExpress.XtraTab.XtraTabPage>(main, "tpAttachments").Text);
                 string thread = Ui.Get<MemoEdit>(main, "memPreviewThread").Text;
@@ -296,7 +263,7 @@ namespace PriteMex.Tests
 
             Ui.Run(() =>
             {
-                SignIn(me);
+                Ui.SignIn(me);
                 frmTaskN mine = Ui.Open(new frmTaskN { iAction = 2, iIdKey = id });
                 var box = Ui.Get<ctrlTaskAttachments>(mine, "attachmentsBox");
                 Drop(Ui.Get<GridControl>(box, "gridAttachments"), empty);
@@ -306,13 +273,13 @@ namespace PriteMex.Tests
                 // The recipient may not remove the sender's file, by button or Delete key.
                 Focus(box, "from-sender.txt");
                 Assert.False(Ui.Get<SimpleButton>(box, "btnRemove").Enabled);
-                Press(Ui.Get<GridControl>(box, "gridAttachments"), Keys.Delete);
+                Ui.Press(Ui.Get<GridControl>(box, "gridAttachments"), Keys.Delete);
                 Ui.Pump(200);
                 Assert.Equal(2, box.Count);
                 mine.Dispose();
 
                 // The sender manages the task, so may remove the recipient's file.
-                SignIn(sender);
+                Ui.SignIn(sender);
                 frmTaskN theirs = Ui.Open(new frmTaskN { iAction = 2, iIdKey = id });
                 box = Ui.Get<ctrlTaskAttachments>(theirs, "attachmentsBox");
                 Focus(box, "from-me.txt");
@@ -331,7 +298,7 @@ namespace PriteMex.Tests
             int id = 0;
             Ui.Run(() =>
             {
-                SignIn(me);
+                Ui.SignIn(me);
                 frmTaskN form = Ui.Open(new frmTaskN { iAction = 1 });
                 var box = Ui.Get<ctrlTaskAttachments>(form, "attachmentsBox");
                 Drop(Ui.Get<GridControl>(box, "gridAttachments"), keep, drop);
@@ -344,7 +311,7 @@ namespace PriteMex.Tests
 
                 Ui.Get<TextEdit>(form, "txtSubject").Text = tag;
                 Ui.Answer(DialogResult.Yes);   // a task for yourself
-                ClickItem(form, "Send");
+                Ui.ClickItem(form, "Send");
                 Assert.True(Ui.WaitFor(() => !form.Visible));
                 id = form.iIdKey;
             });

@@ -8,7 +8,6 @@ using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Navigation;
-using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
@@ -74,22 +73,8 @@ namespace PriteMex.Tests
         /// <summary>The task manager as the start opens it for user (no supervisor rights).</summary>
         private static frmTasksMain OpenAs(string user)
         {
-            melvinix.PubClass.PUserName = user;
-            melvinix.PubClass.TaskSupervisor = melvinix.PubClass.IsMaster = false;
+            Ui.SignIn(user);
             return Ui.Open(new frmTasksMain());
-        }
-
-        private static IEnumerable<Control> Descendants(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
-        }
-
-        /// <summary>Runs a control's own input handler (OnMouseDown, OnKeyDown...) as the event loop would.</summary>
-        private static void Input(object target, string handler, EventArgs e)
-        {
-            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null)
-                  .Invoke(target, new object[] { e });
-            Ui.Pump();
         }
 
         private static MouseEventArgs Left(Point p, int clicks = 1) { return new MouseEventArgs(MouseButtons.Left, clicks, p.X, p.Y, 0); }
@@ -112,9 +97,7 @@ namespace PriteMex.Tests
         /// <summary>Clicks the ribbon button of a bar item (a disabled one does nothing).</summary>
         private static void Press(frmTasksMain form, string item)
         {
-            string caption = Ui.Get<BarItem>(form, item).Caption;
-            Descendants(Ui.Get<RibbonControl>(form, "ribbonControl")).OfType<Button>().First(b => b.Text == caption).PerformClick();
-            Ui.Pump();
+            Ui.ClickItem(form, Ui.Get<BarItem>(form, item).Caption);
         }
 
         /// <summary>Clicks a folder or view in the accordion.</summary>
@@ -123,7 +106,7 @@ namespace PriteMex.Tests
             var ace = Ui.Get<AccordionControlElement>(form, element);
             TreeView tree = Ui.Get<AccordionControl>(form, "accordionFolders").Controls.OfType<TreeView>().Single();
             TreeNode node = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Tag == ace);
-            Input(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+            Ui.Raise(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
         }
 
         /// <summary>The rows a list or the board shows, in display order.</summary>
@@ -246,7 +229,7 @@ namespace PriteMex.Tests
                 var board = Ui.Get<TileView>(form, "tileBoard");
                 Assert.Same(board, grid.MainView);
                 Press(form, "bbiFind");
-                Descendants(grid).OfType<TextBox>().Single().Text = _tag;
+                Ui.All(grid).OfType<TextBox>().Single().Text = _tag;
                 Ui.Pump();
 
                 List<TaskListItem> cards = Rows(board);                      // in display order
@@ -267,12 +250,12 @@ namespace PriteMex.Tests
                 Assert.True(colours[(sooner, "title")].IsEmpty && colours[(sooner, "due")].IsEmpty);
 
                 Point card = Spot(board, grid.Size, "CardAt", board.LocateByValue("IdKey", info));
-                Input(grid, "OnMouseDown", Left(card));
-                Input(grid, "OnMouseClick", Left(card));
+                Ui.Raise(grid, "OnMouseDown", Left(card));
+                Ui.Raise(grid, "OnMouseClick", Left(card));
                 Assert.Equal(_tag + " info", Text(form, "lblPreviewSubject"));
 
                 card = Spot(board, grid.Size, "CardAt", board.LocateByValue("IdKey", sooner));
-                Input(grid, "OnMouseDoubleClick", Left(card, 2));
+                Ui.Raise(grid, "OnMouseDoubleClick", Left(card, 2));
                 Assert.True(Ui.WaitFor(() => Ui.Forms<frmTaskN>().Any(f => f.iIdKey == sooner)));
             });
         }
@@ -282,7 +265,7 @@ namespace PriteMex.Tests
         /// <summary>Shows the month of today again when yesterday is not in it (today is the 1st).</summary>
         private static void ShowYesterday(SchedulerControl calendar)
         {
-            if (DateTime.Today.Day == 1) Descendants(calendar).OfType<Button>().Single(b => b.Name == "prev").PerformClick();
+            if (DateTime.Today.Day == 1) Ui.All(calendar).OfType<Button>().Single(b => b.Name == "prev").PerformClick();
             Ui.Pump();
         }
 
@@ -299,9 +282,9 @@ namespace PriteMex.Tests
         {
             Point from = Spot(calendar, calendar.Size, "HitAppointment", entry);
             Point to = Spot(calendar, calendar.Size, "DayAt", day);
-            Input(calendar, "OnMouseDown", Left(from));
-            Input(calendar, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
-            Input(calendar, "OnMouseUp", Left(to));
+            Ui.Raise(calendar, "OnMouseDown", Left(from));
+            Ui.Raise(calendar, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
+            Ui.Raise(calendar, "OnMouseUp", Left(to));
             Ui.Pump(300);
         }
 
@@ -326,7 +309,7 @@ namespace PriteMex.Tests
                 Assert.Equal(DXSkinColors.FillColors.Primary, colours[sent]);      // waiting on Ben
                 Assert.Equal(DXSkinColors.FillColors.Warning, colours[fromBen]);   // Anna's turn
 
-                Input(calendar, "OnMouseDoubleClick", Left(Spot(calendar, calendar.Size, "HitAppointment", benEntry), 2));
+                Ui.Raise(calendar, "OnMouseDoubleClick", Left(Spot(calendar, calendar.Size, "HitAppointment", benEntry), 2));
                 Assert.True(Ui.WaitFor(() => Ui.Forms<frmTaskN>().Any(f => f.iIdKey == fromBen)));
                 Ui.Forms<frmTaskN>().Single().Close();
                 Ui.Pump(300);
@@ -472,20 +455,20 @@ namespace PriteMex.Tests
                 var view = Ui.Get<GridView>(form, "viewTasks");
                 Choose(form, "aceNew");
                 Press(form, "bbiFind");
-                Descendants(Ui.Get<GridControl>(form, "gridTasks")).OfType<TextBox>().Single().Text = _tag;
+                Ui.All(Ui.Get<GridControl>(form, "gridTasks")).OfType<TextBox>().Single().Text = _tag;
                 Ui.Pump();
                 Assert.Equal(new[] { first }, Rows(view).Select(r => r.IdKey));
 
                 int second = Send("BEN", "second", DateTime.Today.AddDays(3), "ANNA");
-                Input(form, "OnKeyDown", new KeyEventArgs(Keys.F5));
+                Ui.Press(form, Keys.F5);
                 Assert.Equal(new[] { first, second }, Rows(view).Select(r => r.IdKey).OrderBy(i => i));
 
                 var previews = new List<string>();
-                Ui.OnDialog<Form>(f => { previews.Add(f.Text + " / " + Descendants(f).OfType<PictureBox>().Count()); f.Close(); });
+                Ui.OnDialog<Form>(f => { previews.Add(f.Text + " / " + Ui.All(f).OfType<PictureBox>().Count()); f.Close(); });
                 Press(form, "bbiPrint");
                 Choose(form, "aceCalendar");
                 Assert.False(Ui.Get<BarItem>(form, "bbiFind").Enabled);
-                Ui.OnDialog<Form>(f => { previews.Add(f.Text + " / " + Descendants(f).OfType<PictureBox>().Count()); f.Close(); });
+                Ui.OnDialog<Form>(f => { previews.Add(f.Text + " / " + Ui.All(f).OfType<PictureBox>().Count()); f.Close(); });
                 Press(form, "bbiPrint");
                 Assert.Equal(new[] { "Melvinix Tasks - New - Print Preview / 1", DateTime.Today.ToString("MMMM yyyy") + " - Print Preview / 1" }, previews);
             });
@@ -516,9 +499,9 @@ namespace PriteMex.Tests
 
                 int handle = view.LocateByValue("IdKey", arrived);
                 Point row = Enumerable.Range(0, grid.Height).Select(y => new Point(grid.Width / 2, y)).First(p => view.CalcHitInfo(p).RowHandle == handle);
-                Input(grid, "OnMouseDown", Left(row));
+                Ui.Raise(grid, "OnMouseDown", Left(row));
                 Cursor.Position = grid.PointToScreen(row);
-                Input(grid, "OnDoubleClick", EventArgs.Empty);
+                Ui.Raise(grid, "OnDoubleClick", EventArgs.Empty);
                 Assert.Equal(arrived, Ui.Forms<frmTaskN>().Single().iIdKey);
                 Ui.Forms<frmTaskN>().Single().Close();
                 Ui.Pump();

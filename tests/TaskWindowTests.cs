@@ -25,8 +25,6 @@ namespace PriteMex.Tests
 
         private static string Tag() { return "tn-" + Guid.NewGuid().ToString("N").Substring(0, 12); }
 
-        private static void SignIn(string user) { melvinix.PubClass.PUserName = user; }
-
         private int Send(string subject, string type = null, string number = null, string custSup = null, params string[] to)
         {
             return _store.CreateTask(new NewTask
@@ -46,7 +44,7 @@ namespace PriteMex.Tests
 
         private static frmTaskN OpenTask(string user, int id)
         {
-            SignIn(user);
+            Ui.SignIn(user);
             return Ui.Open(new frmTaskN { iAction = 2, iIdKey = id });
         }
 
@@ -56,29 +54,6 @@ namespace PriteMex.Tests
         }
 
         private static T Field<T>(object owner, string name) { return Ui.Get<T>(owner, name); }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in All(c)) yield return d;
-            }
-        }
-
-        /// <summary>Clicks a ribbon command as a user does: through its button, which only shows while the command does.</summary>
-        private static void Click(Form form, string caption)
-        {
-            Button button = All(form).OfType<Button>().FirstOrDefault(b => b.Text == caption && b.GetType().Name == "ItemButton" && b.Visible);
-            Assert.True(button != null, "\"" + caption + "\" is not shown on " + form.Text);
-            button.PerformClick();
-            Ui.Pump(100);
-        }
-
-        private static bool Shown(Form form, string caption)
-        {
-            return All(form).OfType<Button>().Any(b => b.Text == caption && b.GetType().Name == "ItemButton" && b.Visible);
-        }
 
         private static string CustomerNotes(string number)
         {
@@ -101,7 +76,7 @@ namespace PriteMex.Tests
             File.WriteAllText(file, "quote for " + tag);
             Ui.Run(() =>
             {
-                SignIn("ANNA");
+                Ui.SignIn("ANNA");
                 frmTaskN f = NewTask("INVOICE", "1001");
                 Assert.Equal("INVOICE 1001", Field<TextEdit>(f, "txtDocument").Text);
                 Field<TokenEdit>(f, "tokTo").EditValue = new List<object> { "U:ADMIN", "G:Workshop" };
@@ -116,7 +91,7 @@ namespace PriteMex.Tests
                 Assert.Equal(1, box.Count);
                 string code = Field<ComboBoxEdit>(f, "cboTask").Text;
 
-                Click(f, "Send");
+                Ui.ClickItem(f, "Send");
 
                 Assert.True(Ui.WaitFor(() => f.IsDisposed), string.Join(" | ", Ui.Messages));
                 Assert.Equal(DialogResult.OK, f.DialogResult);
@@ -150,21 +125,21 @@ namespace PriteMex.Tests
             {
                 frmTaskN f = OpenTask("BEN", benRow);
                 Assert.False(_store.GetTask(benRow).New);
-                Assert.False(Shown(f, "Save changes") || Shown(f, "Complete task"));
+                Assert.False(Ui.ItemShown(f, "Save changes") || Ui.ItemShown(f, "Complete task"));
 
                 Field<MemoEdit>(f, "memReply").Text = "all " + tag;
-                Click(f, "Reply to all");
+                Ui.ClickItem(f, "Reply to all");
                 Assert.Contains("BEN : all " + tag, _store.GetThread(_store.GetTask(id)));
                 Assert.Contains("BEN : all " + tag, Field<MemoEdit>(f, "memThread").Text);
 
                 Field<MemoEdit>(f, "memReply").Text = "mine " + tag;
-                Click(f, "Reply privately");
+                Ui.ClickItem(f, "Reply privately");
                 Assert.Contains("BEN : mine " + tag, _store.GetTask(benRow).PersonalNotes);
                 Assert.Contains("BEN : mine " + tag, Field<MemoEdit>(f, "memPrivate").Text);
                 Assert.DoesNotContain("mine " + tag, _store.GetThread(_store.GetTask(id)));
 
                 Ui.Answer(DialogResult.Yes);
-                Click(f, "Close my copy");
+                Ui.ClickItem(f, "Close my copy");
                 Assert.True(Ui.WaitFor(() => f.IsDisposed));
                 Assert.Equal(TaskState.Closed, TaskRules.StateFor(_store.GetTask(benRow), "BEN"));
 
@@ -175,14 +150,14 @@ namespace PriteMex.Tests
 
                 Field<TextEdit>(s, "txtSubject").Text = tag + " v2";
                 Field<TokenEdit>(s, "tokTo").EditValue = new List<object> { "U:ADMIN" };
-                Click(s, "Save changes");
+                Ui.ClickItem(s, "Save changes");
                 List<TaskRecord> rows = Rows(id);
                 Assert.Equal(new[] { "ADMIN", "BEN", "CARL" }, rows.Select(r => r.RecName).OrderBy(n => n));
                 Assert.All(rows, r => Assert.Equal(tag + " v2", r.Subject));
                 Assert.Contains("ADMIN", Field<MemoEdit>(s, "memRecipients").Text);
 
                 Ui.Answer(DialogResult.Yes);
-                Click(s, "Complete task");
+                Ui.ClickItem(s, "Complete task");
                 Assert.True(Ui.WaitFor(() => s.IsDisposed));
                 Assert.All(Rows(id), r => Assert.True(r.CompleteFlag));
             });
@@ -191,7 +166,7 @@ namespace PriteMex.Tests
         /// <summary>How many full-width heading rules page 1 of the print preview shows (one under each section heading).</summary>
         private static int HeadingRules(Form preview)
         {
-            var page = (Bitmap)All(preview).OfType<PictureBox>().Single(p => p.Name == "page1").Image;
+            var page = (Bitmap)Ui.All(preview).OfType<PictureBox>().Single(p => p.Name == "page1").Image;
             int rules = 0;
             bool previous = false;
             for (int y = 0; y < page.Height; y++)
@@ -222,13 +197,13 @@ namespace PriteMex.Tests
                 var rules = new List<int>();
                 string title = null;
                 Ui.OnDialog<Form>(p => { title = p.Text; rules.Add(HeadingRules(p)); p.Close(); });
-                Click(f, "Print");
+                Ui.ClickItem(f, "Print");
                 Assert.Equal("rptTaskN - Print Preview", title);
 
                 Field<MemoEdit>(f, "memReply").Text = "private " + tag;
-                Click(f, "Reply privately");
+                Ui.ClickItem(f, "Reply privately");
                 Ui.OnDialog<Form>(p => { rules.Add(HeadingRules(p)); p.Close(); });
-                Click(f, "Print");
+                Ui.ClickItem(f, "Print");
 
                 // Notes and conversation, then notes, conversation and private replies.
                 Assert.Equal(new[] { 2, 3 }, rules);
@@ -261,7 +236,7 @@ namespace PriteMex.Tests
             int id = Send(tag, "GARRAFEN ARMED", "GA1001", "CUST/100", "BEN");
             Ui.Run(() =>
             {
-                SignIn("ANNA");
+                Ui.SignIn("ANNA");
                 string modal = null;
                 bool armed = false;
                 Func<Form, string> open = f =>
@@ -270,7 +245,7 @@ namespace PriteMex.Tests
                     // One answer at a time for the modal screens, so none is left to catch the SMS dialog.
                     if (!armed) Ui.OnDialog<ErpScreen>(s => { armed = false; modal = s.Text; s.Close(); });
                     armed = true;
-                    Click(f, "Open document");
+                    Ui.ClickItem(f, "Open document");
                     ErpScreen screen = Ui.Forms<ErpScreen>().LastOrDefault();
                     screen?.Close();
                     return modal ?? screen?.Text;
@@ -291,19 +266,19 @@ namespace PriteMex.Tests
                     Field<TextBox>(s, "txtMessage").Text = "sms " + tag;
                     s.AcceptButton.PerformClick();
                 });
-                Click(t, "Send SMS");
+                Ui.ClickItem(t, "Send SMS");
                 Assert.Contains("BEN : SMS SENT: sms " + tag, _store.GetThread(_store.GetTask(id)));
                 Assert.Contains("SMS SENT: sms " + tag, Field<MemoEdit>(t, "memThread").Text);
 
-                Click(t, "Send e-mail");
+                Ui.ClickItem(t, "Send e-mail");
                 Assert.Equal("E-mail: to customer 100, subject \"C/100\"", Ui.Forms<MailScreen>().Single().Text);
 
-                SignIn("ANNA");
+                Ui.SignIn("ANNA");
                 frmTaskN b = NewTask("CUSTOMER", "100");
                 Field<MemoEdit>(b, "memNotes").Text = "two boxes " + tag;
                 string backorder = null;
                 Ui.OnDialog<frmBackorder>(s => { backorder = s.Text; s.Close(); });
-                Click(b, "New backorder");
+                Ui.ClickItem(b, "New backorder");
                 Assert.Equal("Backorder: new backorder for customer 100\nNotes: two boxes " + tag, backorder);
             });
         }
@@ -322,7 +297,7 @@ namespace PriteMex.Tests
             }, DateTime.Now);
             Ui.Run(() =>
             {
-                SignIn("ANNA");
+                Ui.SignIn("ANNA");
                 frmTaskN f = Ui.Open(new frmTaskN { iAction = 1 });
                 Ui.OnDialog<frmTaskTemplates>(t =>
                 {
@@ -330,7 +305,7 @@ namespace PriteMex.Tests
                     view.FocusedRowHandle = view.LocateByValue("Id", templateId);
                     Field<SimpleButton>(t, "btnUse").PerformClick();
                 });
-                Click(f, "From template");
+                Ui.ClickItem(f, "From template");
                 Assert.Equal(new object[] { "U:BEN", "G:Sales" }, (IEnumerable<object>)Field<TokenEdit>(f, "tokTo").EditValue);
                 Assert.Equal(code, Field<ComboBoxEdit>(f, "cboTask").Text);
                 Assert.Equal("Subject " + tag, Field<TextEdit>(f, "txtSubject").Text);
@@ -349,7 +324,7 @@ namespace PriteMex.Tests
                     Ui.Answer(DialogResult.Yes);
                     t.BeginInvoke(new Action(t.Close));
                 });
-                Click(f, "Save as template");
+                Ui.ClickItem(f, "Save as template");
                 Assert.Equal("Draft " + tag, shownName);
                 Assert.Equal(new[] { "Draft " + tag, "U:BEN;G:Sales", code, "Notes " + tag },
                     new[] { draft.Subject, draft.Recipients, draft.TaskCode, draft.Notes });
@@ -367,27 +342,27 @@ namespace PriteMex.Tests
             string tag = Tag();
             Ui.Run(() =>
             {
-                SignIn("ANNA");
+                Ui.SignIn("ANNA");
                 frmTaskN f = NewTask("", "");
                 var task = Field<ComboBoxEdit>(f, "cboTask");
                 var target = Field<DateEdit>(f, "dteTarget");
                 Field<TextEdit>(f, "txtSubject").Text = tag;
 
                 task.EditValue = null;
-                Click(f, "Send");
+                Ui.ClickItem(f, "Send");
                 target.EditValue = null;
                 task.SelectedIndex = 0;
-                Click(f, "Send");
+                Ui.ClickItem(f, "Send");
                 target.EditValue = DateTime.Today;
                 Ui.Answer(DialogResult.No);
-                Click(f, "Send");
+                Ui.ClickItem(f, "Send");
                 Assert.True(Ui.WaitFor(() => Ui.Messages.Count == 3));
                 Assert.Equal(new[] { "Pick a task type.", "Pick a target date.", "Nobody else is on the To line. Make this a task for yourself?" }, Ui.Messages);
                 Assert.False(f.IsDisposed);
                 Assert.Empty(RowsBySubject("ANNA", tag));
 
                 Ui.Answer(DialogResult.Yes);
-                Click(f, "Send");
+                Ui.ClickItem(f, "Send");
                 Assert.True(Ui.WaitFor(() => f.IsDisposed));
                 TaskRecord self = Rows(f.iIdKey).Single();
                 Assert.Equal(new[] { "ANNA", "ANNA", tag }, new[] { self.SenderName, self.RecName, self.Subject });
@@ -417,12 +392,12 @@ namespace PriteMex.Tests
                 frmTaskN f = OpenTask("ANNA", id);
                 Field<TextEdit>(f, "txtSubject").Text = tag + " changed";
                 Ui.Answer(DialogResult.No);
-                Click(f, "Close");
+                Ui.ClickItem(f, "Close");
                 Assert.True(Ui.WaitFor(() => Ui.Messages.Count == 1));
                 Assert.False(f.IsDisposed);
 
                 Ui.Answer(DialogResult.Yes);
-                Click(f, "Close");
+                Ui.ClickItem(f, "Close");
                 Assert.True(Ui.WaitFor(() => f.IsDisposed));
                 Assert.Equal(new[] { "Close without saving your changes?", "Close without saving your changes?" }, Ui.Messages);
                 Assert.Equal(tag, _store.GetTask(id).Subject);
@@ -435,9 +410,9 @@ namespace PriteMex.Tests
         {
             Ui.Run(() =>
             {
-                SignIn("ANNA");
+                Ui.SignIn("ANNA");
                 frmTaskN f = NewTask("FA REGISTER", "X12");
-                Click(f, "Open document");
+                Ui.ClickItem(f, "Open document");
                 Assert.True(Ui.WaitFor(() => Ui.Messages.Count == 1));
                 Assert.Equal("The firearm register number \"X12\" isn't valid.", Ui.Messages.Single());
                 Assert.Empty(Ui.Forms<MelvinixFAC.frmFirearmRegisterN>());

@@ -28,12 +28,6 @@ namespace PriteMex.Tests
         /// <summary>A recipient nobody else sends to, so the notifier's lists hold only this test's tasks.</summary>
         private static string NewUser() { return "TA" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant(); }
 
-        private static void SignIn(string user, bool supervisor = false)
-        {
-            melvinix.PubClass.PUserName = user;
-            melvinix.PubClass.TaskSupervisor = supervisor;
-        }
-
         private int Send(string sender, string recipient, string subject, int targetInDays)
         {
             return _store.CreateTask(new NewTask
@@ -76,24 +70,14 @@ namespace PriteMex.Tests
         /// <summary>Clicks the alert's button labelled with that hint.</summary>
         private static void Click(AlertForm alert, string hint)
         {
-            All(alert).OfType<Button>().Single(b => b.Text == hint).PerformClick();
+            Ui.All(alert).OfType<Button>().Single(b => b.Text == hint).PerformClick();
         }
 
         /// <summary>Clicks the alert's text, as a user clicks the alert itself.</summary>
         private static void ClickText(AlertForm alert)
         {
-            Label text = All(alert).OfType<Label>().Single(l => l.Text == alert.AlertInfo.Text);
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(text, new object[] { EventArgs.Empty });
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        private static void Press(Control control, Keys keys)
-        {
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(keys) });
+            Label text = Ui.All(alert).OfType<Label>().Single(l => l.Text == alert.AlertInfo.Text);
+            Ui.Raise(text, "OnClick", EventArgs.Empty);
         }
 
         // ------------------------------------------------------------------ job 13: keep templates
@@ -109,7 +93,7 @@ namespace PriteMex.Tests
             {
                 Ui.Run(() =>
                 {
-                    SignIn("ANNA");
+                    Ui.SignIn("ANNA");
                     frmTaskTemplates form = Ui.Open(new frmTaskTemplates());
                     Ui.Get<SimpleButton>(form, "btnNewTemplate").PerformClick();
                     Ui.Get<TextEdit>(form, "txtName").Text = name;
@@ -131,7 +115,7 @@ namespace PriteMex.Tests
                     Assert.Equal("Made by ANNA", Ui.Get<LabelControl>(form, "lblOwner").Text);
 
                     // Shared: BEN picks it in the task window's picker.
-                    SignIn("BEN");
+                    Ui.SignIn("BEN");
                     frmTaskTemplates picker = Ui.Open(new frmTaskTemplates { PickMode = true });
                     Focus(picker, saved.Id);
                     Ui.Get<SimpleButton>(picker, "btnUse").PerformClick();
@@ -161,7 +145,7 @@ namespace PriteMex.Tests
             {
                 Ui.Run(() =>
                 {
-                    SignIn("ANNA");
+                    Ui.SignIn("ANNA");
                     frmTaskTemplates form = Ui.Open(new frmTaskTemplates());
                     var view = Ui.Get<GridView>(form, "viewTemplates");
                     var txtName = Ui.Get<TextEdit>(form, "txtName");
@@ -204,7 +188,7 @@ namespace PriteMex.Tests
             {
                 Ui.Run(() =>
                 {
-                    SignIn("ANNA", supervisor);
+                    Ui.SignIn("ANNA", supervisor);
                     frmTaskTemplates form = Ui.Open(new frmTaskTemplates());
                     Focus(form, bens.Id);
                     var txtName = Ui.Get<TextEdit>(form, "txtName");
@@ -247,7 +231,7 @@ namespace PriteMex.Tests
             {
                 Ui.Run(() =>
                 {
-                    SignIn("CARL");
+                    Ui.SignIn("CARL");
                     using (var notifier = new TaskNotifier())
                     {
                         frmTasksMain main = Ui.Open(new frmTasksMain());
@@ -285,7 +269,7 @@ namespace PriteMex.Tests
             _store.MarkRead(_store.GetTask(seen), user);     // read, so it waits on a reply but is not new
             Ui.Run(() =>
             {
-                SignIn(user);
+                Ui.SignIn(user);
                 using (var notifier = new TaskNotifier())
                 {
                     frmTasksMain main = StartAlerts(notifier);
@@ -305,7 +289,7 @@ namespace PriteMex.Tests
                     Assert.Equal(TaskFolder.MyTurn, Ui.Get<TaskFolder>(list, "_folder"));
 
                     // Signed in as a task supervisor, the check also warns about the team's late tasks.
-                    SignIn(user, supervisor: true);
+                    Ui.SignIn(user, supervisor: true);
                     notifier.Start(main);
                     AlertForm escalation = null;
                     Assert.True(Ui.WaitFor(() => (escalation = Ui.Forms<AlertForm>().FirstOrDefault(a => a.AlertInfo.Caption.EndsWith("running late"))) != null), "no escalation");
@@ -325,7 +309,7 @@ namespace PriteMex.Tests
             _store.ReplyToAll(_store.GetTask(link), "ANNA", "First things first");
             Ui.Run(() =>
             {
-                SignIn(user);
+                Ui.SignIn(user);
                 using (var notifier = new TaskNotifier())
                 {
                     StartAlerts(notifier);
@@ -336,7 +320,7 @@ namespace PriteMex.Tests
                         shown = Ui.Get<LabelControl>(f, "lblTask").Text + "\n" + Ui.Get<MemoEdit>(f, "memThread").Text;
                         var reply = Ui.Get<MemoEdit>(f, "memReply");
                         reply.Text = "  On it today \r\n";
-                        Press(reply, Keys.Control | Keys.Return);
+                        Ui.Press(reply, Keys.Control | Keys.Return);
                     });
                     Click(alert, "Reply");
                     Assert.StartsWith(subject + " · from ANNA · due ", shown);
@@ -358,7 +342,7 @@ namespace PriteMex.Tests
             bool stayedOpen = false;
             Ui.Run(() =>
             {
-                SignIn(user);
+                Ui.SignIn(user);
                 using (var notifier = new TaskNotifier())
                 {
                     StartAlerts(notifier);

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
+using Xunit;
 
 namespace PriteMex.Tests
 {
@@ -161,6 +162,57 @@ namespace PriteMex.Tests
         public static List<T> Forms<T>() where T : Form
         {
             return Application.OpenForms.OfType<T>().ToList();
+        }
+
+        /// <summary>All controls under parent, at any depth.</summary>
+        public static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c)) yield return d;
+            }
+        }
+
+        /// <summary>Signs user in as the start does; supervisor is its --supervisor switch (both rights).</summary>
+        public static void SignIn(string user, bool supervisor = false)
+        {
+            melvinix.PubClass.PUserName = user;
+            melvinix.PubClass.TaskSupervisor = melvinix.PubClass.IsMaster = supervisor;
+        }
+
+        /// <summary>Runs a control's own input handler (OnMouseDown, OnKeyDown...) as the event loop would.</summary>
+        public static void Raise(object target, string handler, EventArgs e)
+        {
+            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null)
+                  .Invoke(target, new object[] { e });
+            Pump();
+        }
+
+        /// <summary>Presses keys on a control.</summary>
+        public static void Press(Control control, Keys keys)
+        {
+            Raise(control, "OnKeyDown", new KeyEventArgs(keys));
+        }
+
+        /// <summary>Clicks a ribbon command as a user does: through its button, which only shows while the command does.</summary>
+        public static void ClickItem(Form form, string caption)
+        {
+            Button button = ItemButtons(form, caption).FirstOrDefault();
+            Assert.True(button != null, "\"" + caption + "\" is not shown on " + form.Text);
+            button.PerformClick();
+            Pump();
+        }
+
+        /// <summary>Whether a ribbon command's button shows.</summary>
+        public static bool ItemShown(Form form, string caption)
+        {
+            return ItemButtons(form, caption).Any();
+        }
+
+        private static IEnumerable<Button> ItemButtons(Form form, string caption)
+        {
+            return All(form).OfType<Button>().Where(b => b.Text == caption && b.GetType().Name == "ItemButton" && b.Visible);
         }
     }
 }
