@@ -14,8 +14,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Tile;
 using DevExpress.XtraScheduler;
-using MelvinixDataLib;
-using MySqlConnector;
 using PriteMex.Data;
 using Xunit;
 
@@ -126,17 +124,6 @@ namespace PriteMex.Tests
         }
 
         private static string Text(frmTasksMain form, string control) { return Ui.Get<Control>(form, control).Text; }
-
-        private static string CustomerNotes(string number)
-        {
-            using (var cn = new MySqlConnection(DbConfig.MainConnectionString))
-            using (var cmd = new MySqlCommand("SELECT Notes FROM Customers WHERE CustNumber = @n", cn))
-            {
-                cmd.Parameters.AddWithValue("@n", number);
-                cn.Open();
-                return Convert.ToString(cmd.ExecuteScalar());
-            }
-        }
 
         // ------------------------------------------------------------------ job 1
 
@@ -381,7 +368,7 @@ namespace PriteMex.Tests
             });
 
             Assert.Contains("ANNA : to all " + _tag, _store.GetThread(_store.GetTask(invoice)));
-            Assert.Contains("FROM TASK: (1001) ANNA : to all " + _tag, CustomerNotes("100"));
+            Assert.Contains("FROM TASK: (1001) ANNA : to all " + _tag, TaskStoreTests.CustomerNotes("100"));
             Assert.Contains("ANNA : private " + _tag, Row(pair, "BEN").PersonalNotes);
             Assert.True(string.IsNullOrEmpty(Row(pair, "CARL").PersonalNotes));
             Assert.Equal("", _store.GetThread(_store.GetTask(pair)));

@@ -53,6 +53,12 @@ namespace PriteMex.Tests
             }
         }
 
+        // A customer's notes in the ERP stand-in's table.
+        internal static string CustomerNotes(string number)
+        {
+            return Convert.ToString(Sql("SELECT Notes FROM Customers WHERE CustNumber = @p0", number));
+        }
+
         // A row as the module wrote them before conversations: no link, CompleteFlag NULL, the thread in CompletedNotes.
         private static int InsertLegacy(string sender, string rec, string subject, string type, string number, string custSupNum, string thread)
         {
@@ -548,7 +554,7 @@ namespace PriteMex.Tests
 
             foreach (string cust in new[] { "100", "200" })
             {
-                string notes = Convert.ToString(Sql("SELECT Notes FROM Customers WHERE CustNumber = @p0", cust));
+                string notes = CustomerNotes(cust);
                 if (cust == customer)
                     Assert.Matches(@"\n[^\n]+: FROM TASK: \(" + number + @"\) ANNA : " + note + @"(\n|$)", notes);
                 else

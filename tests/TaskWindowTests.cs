@@ -7,8 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using MelvinixCore;
-using MelvinixDataLib;
-using MySqlConnector;
 using PriteMex.Data;
 using Xunit;
 
@@ -55,17 +53,6 @@ namespace PriteMex.Tests
 
         private static T Field<T>(object owner, string name) { return Ui.Get<T>(owner, name); }
 
-        private static string CustomerNotes(string number)
-        {
-            using (var cn = new MySqlConnection(DbConfig.MainConnectionString))
-            using (var cmd = new MySqlCommand("SELECT Notes FROM Customers WHERE CustNumber = @c", cn))
-            {
-                cmd.Parameters.AddWithValue("@c", number);
-                cn.Open();
-                return Convert.ToString(cmd.ExecuteScalar());
-            }
-        }
-
         // Job 8: people and a group on the To line, type, date, subject, notes, no reply needed, the caller's
         // document link and a pasted file; the group expands, the notes reach the invoice's customer.
         [Fact]
@@ -108,7 +95,7 @@ namespace PriteMex.Tests
                     Assert.Equal(new[] { "INVOICE", "1001", "CUST/100", "Acme Farms" }, new[] { r.Type, r.TransNumber, r.CustSupNum, r.Name });
                 });
                 Assert.Equal(new[] { tag + ".txt" }, _store.GetAttachments(rows[0]).Select(a => a.FileName));
-                Assert.Contains("FROM TASK: (1001) ANNA : Call about " + tag, CustomerNotes("100"));
+                Assert.Contains("FROM TASK: (1001) ANNA : Call about " + tag, TaskStoreTests.CustomerNotes("100"));
             });
             File.Delete(file);
         }
