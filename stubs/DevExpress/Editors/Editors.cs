@@ -285,6 +285,8 @@ namespace DevExpress.XtraEditors
         public SpinEdit() : base(new RepositoryItemSpinEdit())
         {
             Spin.ValueChanged += (s, e) => RaiseEditValueChanged();
+            // Typed text counts when the editor is left (Mono's NumericUpDown may drop it).
+            Spin.Leave += (s, e) => { if (decimal.TryParse(Spin.Text, out decimal typed)) Value = typed; };
         }
 
         public new RepositoryItemSpinEdit Properties => (RepositoryItemSpinEdit)base.Properties;
