@@ -72,9 +72,10 @@ namespace PriteMex
 
         private async void LoadData(int? keepIdKey = null)
         {
-            // With no party number nothing loads and the summary keeps its previous text.
-            if (string.IsNullOrEmpty(_number)) return;
+            // With no party number nothing loads and the summary keeps its previous text; the
+            // version still moves on, so a load still running for the previous party is dropped.
             var version = ++_loadVersion;
+            if (string.IsNullOrEmpty(_number)) return;
             lblSummary.Text = "Loading tasks…";
             try
             {
@@ -92,7 +93,7 @@ namespace PriteMex
             }
             catch (Exception ex)
             {
-                if (!IsDisposed) lblSummary.Text = "Couldn't load the tasks: " + ex.Message;
+                if (!IsDisposed && version == _loadVersion) lblSummary.Text = "Couldn't load the tasks: " + ex.Message;
             }
         }
 

@@ -310,9 +310,10 @@ namespace PriteMex
             string text = _canAdd
                 ? "No files yet. Drop files here, or paste a screenshot with Ctrl+V."
                 : "No files.";
-            e.Cache.DrawString(text, e.Appearance.Font, e.Cache.GetSolidBrush(
-                DevExpress.LookAndFeel.DXSkinColors.ForeColors.DisabledText),
-                e.Bounds, new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+            using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                e.Cache.DrawString(text, e.Appearance.Font, e.Cache.GetSolidBrush(
+                    DevExpress.LookAndFeel.DXSkinColors.ForeColors.DisabledText),
+                    e.Bounds, format);
             e.Handled = true;
         }
 
@@ -432,6 +433,7 @@ namespace PriteMex
         private void AddFiles(IEnumerable<string> paths)
         {
             List<string> rejected = new List<string>();
+            int added = 0;
             Cursor = Cursors.WaitCursor;
             try
             {
@@ -455,6 +457,7 @@ namespace PriteMex
                     {
                         // The whole file is read into memory before saving.
                         Save(info.Name, File.ReadAllBytes(path));
+                        added++;
                     }
                     catch (Exception ex)
                     {
@@ -472,7 +475,7 @@ namespace PriteMex
             {
                 TaskUi.Warn(FindForm(), "Some files weren't attached:\r\n\r\n" + string.Join("\r\n", rejected));
             }
-            else if (!_isNew)
+            if (added > 0 && !_isNew)
             {
                 Changed?.Invoke(this, EventArgs.Empty);
             }

@@ -251,7 +251,7 @@ namespace PriteMex
             ShowDocumentFields(txtDocument.Text.Length > 0 || txtName.Text.Length > 0);
 
             string who = TaskNames.Normalize(AdditionalRecipient);
-            if (who.Length > 0 && who != _user)
+            if (who.Length > 0 && who != _user && tokTo.Properties.Tokens.Any(k => Equals(k.Value, UserToken + who)))
                 tokTo.EditValue = new List<object> { UserToken + who };
 
             // Files added now stay pending in the box until Send saves them against the new task.
@@ -783,6 +783,7 @@ namespace PriteMex
                     frm.CustNumber = supp;
                 }
                 frm.ShowDialog(this);
+                frm.Dispose();
 
                 // frmSendSMSC has no way to report a send back, so this one relies on the shared
                 // message holder it sets itself. Kept, and noted on the task, so an SMS sent from

@@ -435,7 +435,16 @@ namespace PriteMex
                 // Completed tasks come straight from the store, counted back from today. For
                 // example, with today as the 200th day of a year, the window reaches back to day
                 // 17.
-                rows = _store.GetCompletedTasks(_user, DateTime.Today - CompletedWindow);
+                try
+                {
+                    rows = _store.GetCompletedTasks(_user, DateTime.Today - CompletedWindow);
+                }
+                catch (Exception ex)
+                {
+                    // A failed read is shown, as in Reload, and the folder opens empty.
+                    TaskUi.Error(this, "load your completed tasks", ex);
+                    rows = new List<TaskRecord>();
+                }
             }
             else
             {
@@ -2026,7 +2035,7 @@ namespace PriteMex
             //
             // lblPreviewMeta
             //
-            lblPreviewMeta.AllowHtmlString = true;
+            lblPreviewMeta.AllowHtmlString = false;
             lblPreviewMeta.Appearance.ForeColor = SystemColors.GrayText;
             lblPreviewMeta.Appearance.Options.UseForeColor = true;
             lblPreviewMeta.AutoSizeMode = LabelAutoSizeMode.Vertical;

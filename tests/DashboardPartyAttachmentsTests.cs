@@ -253,29 +253,31 @@ namespace PriteMex.Tests
         }
 
         [Fact]
-        public void Attachments_OnASavedTask_EmptyFileIsRefused_OthersFilesAreRemovedOnlyByWhoManagesTheTask()
+        public void Attachments_OnASavedTask_EmptyFileIsRefused_TheOtherIsAddedAndNoted_OthersFilesAreRemovedOnlyByWhoManagesTheTask()
         {
             string sender = NewUser(), me = NewUser(), tag = Tag();
             int id = Send(sender, me, tag, 3);
             _store.AddAttachment(_store.GetTask(id), sender, "from-sender.txt", new byte[] { 1 });
             _store.AddAttachment(_store.GetTask(id), me, "from-me.txt", new byte[] { 2 });
-            string empty = NewFile("empty.txt", null);
+            string empty = NewFile("empty.txt", null), good = NewFile("good.txt", "good");
 
             Ui.Run(() =>
             {
                 Ui.SignIn(me);
                 frmTaskN mine = Ui.Open(new frmTaskN { iAction = 2, iIdKey = id });
                 var box = Ui.Get<ctrlTaskAttachments>(mine, "attachmentsBox");
-                Drop(Ui.Get<GridControl>(box, "gridAttachments"), empty);
+                Drop(Ui.Get<GridControl>(box, "gridAttachments"), empty, good);
                 Assert.True(Ui.WaitFor(() => Ui.Messages.Any(m => m.Contains("\"empty.txt\" is empty"))));
-                Assert.Equal(2, box.Count);
+                Assert.Equal(3, box.Count);
+                // The file that was added still reaches the conversation beside the refusal.
+                Assert.Contains(me + " : Attached good.txt", Ui.Get<MemoEdit>(mine, "memThread").Text);
 
                 // The recipient may not remove the sender's file, by button or Delete key.
                 Focus(box, "from-sender.txt");
                 Assert.False(Ui.Get<SimpleButton>(box, "btnRemove").Enabled);
                 Ui.Press(Ui.Get<GridControl>(box, "gridAttachments"), Keys.Delete);
                 Ui.Pump(200);
-                Assert.Equal(2, box.Count);
+                Assert.Equal(3, box.Count);
                 mine.Dispose();
 
                 // The sender manages the task, so may remove the recipient's file.
@@ -285,9 +287,9 @@ namespace PriteMex.Tests
                 Focus(box, "from-me.txt");
                 Ui.Answer(DialogResult.Yes);
                 Ui.Get<SimpleButton>(box, "btnRemove").PerformClick();
-                Assert.Equal(1, box.Count);
+                Assert.Equal(2, box.Count);
             });
-            Assert.Equal(new[] { "from-sender.txt" }, _store.GetAttachments(_store.GetTask(id)).Select(a => a.FileName));
+            Assert.Equal(new[] { "from-sender.txt", "good.txt" }, _store.GetAttachments(_store.GetTask(id)).Select(a => a.FileName));
         }
 
         [Fact]

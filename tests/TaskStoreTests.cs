@@ -239,7 +239,7 @@ namespace PriteMex.Tests
             foreach (TaskRecord r in Rows(link))
             {
                 Assert.True(r.RepliedBySender && !r.RepliedByRec);
-                Assert.Equal(5, r.Status);
+                Assert.Equal(1, r.Status);                                   // open again, not the completed 5
             }
             Assert.True(Row(link, "CARL").New);                              // still unread for the recipient
             string[] thread = Thread(link);
@@ -296,7 +296,7 @@ namespace PriteMex.Tests
             Assert.Equal("", _store.GetThread(carl));
 
             _store.ReplyToAll(Row(link, "BEN"), "ANNA", "Anyone?");
-            Assert.Equal(5, Row(link, "BEN").Status);
+            Assert.Equal(1, Row(link, "BEN").Status);
             Assert.Equal(4, Row(link, "CARL").Status);
             Assert.True(Row(link, "CARL").Closed);
         }
@@ -324,7 +324,7 @@ namespace PriteMex.Tests
             {
                 Assert.Equal(new[] { subject + " v2", "New notes", "Urgent" }, new[] { r.Subject, r.Notes, r.Priority });
                 Assert.Equal(Target, r.TargetDate);                          // no date given keeps the stored one
-                Assert.Equal(5, r.Status);
+                Assert.Equal(1, r.Status);
             }
             string[] thread = Thread(link);
             Assert.Equal(2, thread.Length);

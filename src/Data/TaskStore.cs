@@ -524,11 +524,11 @@ namespace PriteMex.Data
             // A user who is neither the row's sender nor its recipient changes nothing.
             if (TaskNames.Same(row.SenderName, user))
             {
-                // Only open, uncompleted rows get status 5, and New is cleared only on a row
+                // Only open, uncompleted rows get status 1, and New is cleared only on a row
                 // addressed to the poster, such as a self copy, so recipients still see the post
                 // as unread.
                 Exec(cn, tx,
-                    "UPDATE dbo.ToDoTable SET RepliedBySender = 1, RepliedByRec = 0, [Status] = 5, ReplyDate = GETDATE(), " +
+                    "UPDATE dbo.ToDoTable SET RepliedBySender = 1, RepliedByRec = 0, [Status] = 1, ReplyDate = GETDATE(), " +
                     "[New] = CASE WHEN RecName = @u THEN 0 ELSE [New] END WHERE (" + scope + ") AND ISNULL(Closed, 0) = 0 " +
                     "AND ISNULL(CompleteFlag, 0) = 0",
                     c =>
