@@ -16,7 +16,7 @@ using Xunit;
 namespace PriteMex.Tests
 {
     /// <summary>
-    /// Jobs 15 (team workload), 16 (a party's tasks) and 17 (attachments) through frmTaskDashboard, ctrlPartyTasks
+    /// The team workload, a party's tasks and attachments through frmTaskDashboard, ctrlPartyTasks
     /// and ctrlTaskAttachments as the start joins them. The database is shared: each test signs in as users of its
     /// own (a Guid-based name) and links its tasks to a party number of its own, and looks only at those.
     /// </summary>
@@ -97,7 +97,7 @@ namespace PriteMex.Tests
             view.FocusedRowHandle = view.LocateByValue("FileName", fileName);
         }
 
-        // ------------------------------------------------------------------ job 15: team workload
+        // ------------------------------------------------------------------ team workload
 
         [Fact]
         public void Dashboard_FromTheTeamGroup_CountsNewWork_ReloadsOnRefreshAndPeriod_DoubleClickOpensTheTask()
@@ -145,7 +145,7 @@ namespace PriteMex.Tests
             });
         }
 
-        // ------------------------------------------------------------------ job 16: a party's tasks
+        // ------------------------------------------------------------------ a party's tasks
 
         [Fact]
         public void PartyTasks_GroupedByMonthWithSummary_OpenOnlyFilter_Detail_DoubleClick_NewTaskPreLinked()
@@ -196,7 +196,7 @@ namespace PriteMex.Tests
             Assert.Contains(_store.GetPartyTasks("CUST", party), t => t.Subject == tag + " new" && t.CustSupNum.Trim() == "CUST/" + party);
         }
 
-        // ------------------------------------------------------------------ job 17: attachments
+        // ------------------------------------------------------------------ attachments
 
         [Fact]
         public void Attachments_InThePreview_AddFromDialogDropAndPaste_SaveACopy_ProgramsAsk_RemoveOwn_NotedInTheThread()

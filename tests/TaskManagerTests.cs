@@ -20,7 +20,7 @@ using Xunit;
 namespace PriteMex.Tests
 {
     /// <summary>
-    /// Jobs 1-7: the task manager window as the start opens it for ANNA, driven through its ribbon,
+    /// The task manager window as the start opens it for ANNA, driven through its ribbon,
     /// folders, list, board and calendar, on tasks sent between ANNA, BEN and CARL. The database is
     /// shared, so each test looks only at its own tasks (a unique subject).
     /// </summary>
@@ -125,7 +125,7 @@ namespace PriteMex.Tests
 
         private static string Text(frmTasksMain form, string control) { return Ui.Get<Control>(form, control).Text; }
 
-        // ------------------------------------------------------------------ job 1
+        // ------------------------------------------------------------------ folders and preview
 
         [Fact]
         public void Folders_SortAnnasTasks_CountThem_MarkUnreadAndOverdue_AndPreviewTheFocusedTask()
@@ -194,7 +194,7 @@ namespace PriteMex.Tests
             });
         }
 
-        // ------------------------------------------------------------------ job 2
+        // ------------------------------------------------------------------ board
 
         [Fact]
         public void Board_ShowsOpenTasksAsCardsByTurn_SortedByDue_Coloured_ClickPreviews_DoubleClickOpens()
@@ -247,7 +247,7 @@ namespace PriteMex.Tests
             });
         }
 
-        // ------------------------------------------------------------------ job 3
+        // ------------------------------------------------------------------ calendar
 
         /// <summary>Shows the month of today again when yesterday is not in it (today is the 1st).</summary>
         private static void ShowYesterday(SchedulerControl calendar)
@@ -338,7 +338,7 @@ namespace PriteMex.Tests
             Assert.Equal("", _store.GetThread(_store.GetTask(sent)));
         }
 
-        // ------------------------------------------------------------------ job 4
+        // ------------------------------------------------------------------ quick reply
 
         [Fact]
         public void QuickReply_ToAllGoesInTheThreadAndTheCustomersNotes_PrivatelyOnlyOnThatCopy()
@@ -397,7 +397,7 @@ namespace PriteMex.Tests
             Assert.False(row.RepliedByRec);
         }
 
-        // ------------------------------------------------------------------ job 5
+        // ------------------------------------------------------------------ complete
 
         [Fact]
         public void Complete_OnlyForTheSender_AsksFirst_NoLeavesItOpen_YesCompletesItForEveryone()
@@ -429,7 +429,7 @@ namespace PriteMex.Tests
             Assert.All(_store.GetConversation(_store.GetTask(task)), r => Assert.True(r.CompleteFlag));
         }
 
-        // ------------------------------------------------------------------ job 6
+        // ------------------------------------------------------------------ find, refresh, print
 
         [Fact]
         public void FindFiltersTheList_F5Refreshes_PrintPreviewsTheListOrTheMonth()
@@ -461,7 +461,7 @@ namespace PriteMex.Tests
             });
         }
 
-        // ------------------------------------------------------------------ job 7
+        // ------------------------------------------------------------------ open and new
 
         [Fact]
         public void OpenAndDoubleClickShowTheTask_NewShowsABlankOne_ClosingReloadsKeepingTheFocus()

@@ -13,7 +13,7 @@ using Xunit;
 namespace PriteMex.Tests
 {
     /// <summary>
-    /// The task window (frmTaskN, jobs 8-12) opened as the start and the task manager open it, driven
+    /// The task window (frmTaskN) opened as the start and the task manager open it, driven
     /// through its ribbon and editors against the MariaDB stand-in. Each test makes its own tasks (a
     /// unique subject) and looks only at those.
     /// </summary>
@@ -53,7 +53,7 @@ namespace PriteMex.Tests
 
         private static T Field<T>(object owner, string name) { return Ui.Get<T>(owner, name); }
 
-        // Job 8: people and a group on the To line, type, date, subject, notes, no reply needed, the caller's
+        // People and a group on the To line, type, date, subject, notes, no reply needed, the caller's
         // document link and a pasted file; the group expands, the notes reach the invoice's customer.
         [Fact]
         public void SendNewTask_ExpandsGroupsKeepsTheLinkAndFilesAndLogsToTheCustomer()
@@ -100,7 +100,7 @@ namespace PriteMex.Tests
             File.Delete(file);
         }
 
-        // Job 9: a recipient reads, replies to all, replies privately and closes their copy; the sender sees one
+        // A recipient reads, replies to all, replies privately and closes their copy; the sender sees one
         // private thread per recipient, changes the subject, adds a person and completes the task.
         [Fact]
         public void WorkOpenTask_RecipientRepliesAndClosesSenderSavesAddsAndCompletes()
@@ -172,7 +172,7 @@ namespace PriteMex.Tests
             return rules;
         }
 
-        // Job 10: Print shows the task card; the private replies section appears only once there are some.
+        // Print shows the task card; the private replies section appears only once there are some.
         [Fact]
         public void PrintTask_ShowsTheCardWithPrivateRepliesOnlyWhenThereAreSome()
         {
@@ -197,7 +197,7 @@ namespace PriteMex.Tests
             });
         }
 
-        // Job 11: Open document opens the host's screen for each kind of link (both names of the legally armed
+        // Open document opens the host's screen for each kind of link (both names of the legally armed
         // case among them, from a new task and from a saved one); SMS logs what was sent; e-mail and backorder.
         [Fact]
         public void LinkedDocument_OpensHostScreensSmsLogsMailAndBackorder()
@@ -270,7 +270,7 @@ namespace PriteMex.Tests
             });
         }
 
-        // Job 12: From template fills the new task from the picked template; Save as template opens the
+        // From template fills the new task from the picked template; Save as template opens the
         // templates window with the form's values as a draft.
         [Fact]
         public void Templates_FillTheTaskFromOneAndHandTheFormOverAsADraft()

@@ -14,7 +14,7 @@ using Xunit;
 namespace PriteMex.Tests
 {
     /// <summary>
-    /// Jobs 13 (templates), 14 (repeating tasks), 18 (desktop alerts) and 19 (quick reply) through frmTaskTemplates and
+    /// Templates, repeating tasks, desktop alerts and quick reply through frmTaskTemplates and
     /// TaskNotifier as the start joins them. The database is shared: every test makes its own templates and tasks (a
     /// Guid-based name, and for the alerts a recipient of its own, so the alerts list only its tasks) and deletes its
     /// templates in a finally, so no due template is left for another notifier to run.
@@ -80,7 +80,7 @@ namespace PriteMex.Tests
             Ui.Raise(text, "OnClick", EventArgs.Empty);
         }
 
-        // ------------------------------------------------------------------ job 13: keep templates
+        // ------------------------------------------------------------------ keep templates
 
         [Fact]
         public void Templates_NewWeeklySharedTemplateIsSavedWithItsNextRun_PickedByAnotherUser_ThenDeleted()
@@ -215,7 +215,7 @@ namespace PriteMex.Tests
             }
         }
 
-        // ------------------------------------------------------------------ job 14: repeating tasks
+        // ------------------------------------------------------------------ repeating tasks
 
         [Fact]
         public void RepeatingTasks_TheNotifiersCheckSendsADueTemplateToItsPeopleAndGroup_DatedByItsPlannedDay()
@@ -257,7 +257,7 @@ namespace PriteMex.Tests
             }
         }
 
-        // ------------------------------------------------------------------ job 18: desktop alerts
+        // ------------------------------------------------------------------ desktop alerts
 
         [Fact]
         public void Alerts_NewAndOverdueTasksAlert_ReadOpenAndListWork_EscalationsOnlyForATaskSupervisor()
@@ -299,7 +299,7 @@ namespace PriteMex.Tests
             });
         }
 
-        // ------------------------------------------------------------------ job 19: quick reply from an alert
+        // ------------------------------------------------------------------ quick reply from an alert
 
         [Fact]
         public void QuickReply_FromTheAlert_ShowsTheTaskAndThread_CtrlEnterRepliesToAll()
