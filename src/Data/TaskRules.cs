@@ -72,8 +72,7 @@ namespace PriteMex.Data
             // Someone who neither sent nor received the row gets no folders.
             if (!isRec && !isSender) yield break;
 
-            TaskState s = StateFor(t, user);
-            switch (s)
+            switch (StateFor(t, user))
             {
                 // Completed and Closed end the list, so a finished task never also shows in
                 // SentByMe. The other states fall through to the SentByMe check.
