@@ -320,7 +320,7 @@ namespace PriteMex
         }
 
         //
-        // Runs on the task-pool thread with the query that follows. A failure here
+        // Runs on a thread-pool thread with the query that follows. A failure here
         // must not stop the overdue or new-task alerts.
         //
         private void RunRecurringTasks()
@@ -356,7 +356,7 @@ namespace PriteMex
 
             string caption = late.Count == 1 ? "1 task is running late" : late.Count + " tasks are running late";
             // The body begins with "3+ days past their target date:".
-            string body = 3 + "+ days past their target date:\r\n"
+            string body = TaskNotificationRules.EscalateAfterDaysLate + "+ days past their target date:\r\n"
                 + TaskNotificationRules.EscalationLines(late, 3);
 
             Show(caption, body, IconOverdue, new AlertTarget(
