@@ -234,17 +234,17 @@ namespace PriteMex
 
         private void btnRefresh_Click(object sender, EventArgs e)
         {
-            var f = FocusedItem();
+            var focused = FocusedItem();
             // The focused task's id is passed so that it stays selected after the reload.
-            LoadData(f != null ? f.IdKey : (int?)null);
+            LoadData(focused != null ? focused.IdKey : (int?)null);
         }
 
         private void chkOpenOnly_CheckedChanged(object sender, EventArgs e)
         {
-            var f = FocusedItem();
+            var focused = FocusedItem();
             // Filtering keeps the focused task selected when it is still shown; otherwise focus
             // goes to the first row.
-            ApplyFilter(f != null ? f.IdKey : (int?)null);
+            ApplyFilter(focused != null ? focused.IdKey : (int?)null);
         }
     }
 }

@@ -82,7 +82,7 @@ namespace PriteMex
         /// </summary>
         private readonly TaskStore _store = new TaskStore();
 
-        // The task being shown, and everything addressed to its sender.
+        // The signed-in user (TaskUi.CurrentUser).
         private string _user;
         /// <summary>
         /// Null while a new task is being written; IsNewTask, IsSender and all the Can* checks
@@ -574,7 +574,7 @@ namespace PriteMex
             string type = DocType();
             bool open = type.Length > 0 && DocNumber().Length > 0 && CanOpenDocument(type);
             // The number plus a new or still-open task; this only gates the backorder button.
-            bool open_doc = DocNumber().Length > 0
+            bool openWithNumber = DocNumber().Length > 0
                 && (isNew || TaskRules.IsOpen(_row));
             bbiOpenDocument.Visibility = open ? BarItemVisibility.Always : BarItemVisibility.Never;
 
@@ -583,7 +583,7 @@ namespace PriteMex
             bool haveCust = CustomerNumber() != null, haveSup = SupplierNumber() != null;
             bbiSms.Visibility = haveCust || haveSup ? BarItemVisibility.Always : BarItemVisibility.Never;
             bbiMail.Visibility = haveCust || haveSup ? BarItemVisibility.Always : BarItemVisibility.Never;
-            bbiBackorder.Visibility = type == "CUSTOMER" && DocNumber().Length > 0 && open_doc ? BarItemVisibility.Always : BarItemVisibility.Never;
+            bbiBackorder.Visibility = type == "CUSTOMER" && DocNumber().Length > 0 && openWithNumber ? BarItemVisibility.Always : BarItemVisibility.Never;
             // The whole Document group is hidden when none of its buttons would show.
             rpgDocument.Visible = bbiOpenDocument.Visibility == BarItemVisibility.Always
                                || haveCust || haveSup || bbiBackorder.Visibility == BarItemVisibility.Always;
@@ -1035,7 +1035,7 @@ namespace PriteMex
 
             List<string> recipients;
             // Here the To line holds people to add to the task; the group name isn't needed.
-            try { recipients = ChosenRecipients(out string gn); }
+            try { recipients = ChosenRecipients(out _); }
             catch (Exception ex) { TaskUi.Error(this, "look up the group members", ex); return; }
 
             bool changed = DetailsChanged();

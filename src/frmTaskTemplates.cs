@@ -416,10 +416,10 @@ namespace PriteMex
             }
             try
             {
-                var fTask = new frmTaskN { iAction = 1, StartTemplate = template };
+                var taskForm = new frmTaskN { iAction = 1, StartTemplate = template };
                 // The task form opens without blocking, under this form's owner, so this window
                 // stays open.
-                fTask.Show(Owner);
+                taskForm.Show(Owner);
             }
             catch (Exception ex)
             {

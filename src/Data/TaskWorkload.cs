@@ -258,10 +258,10 @@ namespace PriteMex.Data
             // current, possibly partial, week. Each bucket includes its start and excludes the
             // next Monday. Created counts every conversation's first date, open or closed;
             // Completed counts the latest completion of each closed chain.
-            var firstWeek = WeekStart(today);
+            var thisWeek = WeekStart(today);
             for (int i = TrendWeeks - 1; i >= 0; i--)
             {
-                var start = firstWeek.AddDays(-7 * i);
+                var start = thisWeek.AddDays(-7 * i);
                 var end = start.AddDays(7);
                 result.Weeks.Add(new WeekTrend
                 {

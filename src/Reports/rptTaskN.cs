@@ -58,15 +58,15 @@ namespace PriteMex.Reports
             // Each private reply that has notes becomes a "With <other party>:" line, its text,
             // and a blank line. The final TrimEnd removes the last blank line. It also turns the
             // result into "" when no reply has notes, which hides that section.
-            var pr = new StringBuilder();
+            var privateReplies = new StringBuilder();
             foreach (TaskRecord r in privates)
             {
                 // Replies with blank notes add nothing, not even their header line.
                 if (string.IsNullOrWhiteSpace(r.PersonalNotes)) continue;
-                pr.AppendLine(
+                privateReplies.AppendLine(
                     "With " + TaskRules.OtherParty(r, user) + ":");
-                pr.AppendLine(r.PersonalNotes.TrimEnd());
-                pr.AppendLine();
+                privateReplies.AppendLine(r.PersonalNotes.TrimEnd());
+                privateReplies.AppendLine();
             }
 
             // TaskRules.StateFor gives the state as this user sees it. Any state not listed here
@@ -109,7 +109,7 @@ namespace PriteMex.Reports
                 Status = status,
                 Notes = (row.Notes ?? "").TrimEnd(),
                 Thread = (thread ?? "").TrimEnd(),
-                PrivateReplies = pr.ToString().TrimEnd(),
+                PrivateReplies = privateReplies.ToString().TrimEnd(),
                 PrintedBy = "Printed by " + TaskNames.Normalize(user)
                     + " on " + DateTime.Now.ToString("g")
             };
